@@ -1,0 +1,146 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Plays a short cursor animation, then swaps the cursor texture on mouse down and up.
+/// </summary>
+public class MoreAdvancedMouseIcon : MonoBehaviour
+{
+    public Texture2D cursorTexture;
+    public Texture2D cursorTextureClick;
+    public Texture2D anim0;
+    public Texture2D anim1;
+    public Texture2D anim2;
+    public Texture2D anim3;
+    public Texture2D Loadinganim0;
+    public Texture2D Loadinganim1;
+    public Texture2D Loadinganim2;
+    public Texture2D Loadinganim3;
+    /// <summary>
+    /// Steps 0 to 4 run the animation; once anistep passes 4, Update switches to click handling.
+    /// </summary>
+    int anistep = 0;
+    /// <summary>
+    /// Blocks starting another Asp while one is waiting, so each step begins exactly once.
+    /// </summary>
+    bool IsAnimating = false;
+    string State = "STARTING";
+    // Start is called before the first frame update
+    void Start()
+    {
+
+        
+
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        if (anistep > 4)
+        {
+            if (Input.GetMouseButtonDown(0))
+            {
+                Cursor.SetCursor(cursorTextureClick, Vector2.zero, CursorMode.Auto);
+            }
+
+
+
+            if (Input.GetMouseButtonUp(0))
+            {
+
+                Cursor.SetCursor(cursorTexture, Vector2.zero, CursorMode.Auto);
+
+
+            }
+        }
+        else{
+            
+            switch (State) 
+            {
+                case "STARTING":
+                    spawning();
+                    break;
+                case "LOADING":
+                    Loading();
+                    break;
+            }
+        }
+       
+    }
+    
+    /// <summary>
+    /// Advances one step after f seconds. With four 0.1 s steps, the animation lasts about 0.4 s
+    /// after the first frame.
+    /// </summary>
+    IEnumerator Asp(float f, Texture2D cursorTexturex){
+        yield return new WaitForSeconds(f);
+        Cursor.SetCursor(cursorTexturex, Vector2.zero, CursorMode.Auto);
+        anistep++;
+        IsAnimating = false;
+        if(anistep > 4){
+            State = "IDLE";
+        }
+        
+    }
+   /// <summary>
+   /// Restarts the animation from the first texture.
+   /// </summary>
+   public void spawn(){
+        anistep = 0;
+        IsAnimating = false;
+        State = "STARTING";
+
+   }
+
+
+
+   void spawning(){
+         
+          
+            
+            if (anistep == 0)
+            {
+                Cursor.SetCursor(anim0, Vector2.zero, CursorMode.Auto);
+                anistep++;
+            }
+             if (anistep == 1 && IsAnimating == false)
+            {
+                IsAnimating = true;
+                StartCoroutine(Asp(0.1f,anim1)) ;
+            }
+
+            if (anistep == 2 && IsAnimating == false)
+            {
+                IsAnimating = true;
+                StartCoroutine(Asp(0.1f,anim2)) ;
+            }
+            if (anistep == 3 && IsAnimating == false)
+            {
+                IsAnimating = true;
+                StartCoroutine(Asp(0.1f,anim3)) ;
+                
+            }
+            if (anistep == 4 && IsAnimating == false)
+            {
+                IsAnimating = true;
+                StartCoroutine(Asp(0.1f,cursorTexture)) ;
+                
+            }
+       
+        
+   }
+
+
+    /// <summary>
+    /// Resets the step counter and routes Update to Loading instead of spawning.
+    /// </summary>
+    public void Load_(){
+        anistep = 0;
+        IsAnimating = false;
+        State = "LOADING";
+
+   }
+   public void Loading(){
+   }
+}
