@@ -46,9 +46,10 @@ public class FireWall_door : MonoBehaviour
                     StartCoroutine(WaitPanoramica());
                 }
             }
-            else
+            else if (!inquadratura)
             {
-                // Reached past the last firewall, or at once when the array is empty.
+                // Reached past the last firewall, or at once when the array is empty. inquadratura
+                // starts the pan back only once.
                 firewall_index = -1;
                 web_manager.target_position = web_manager.PLAYER_ONE.transform.position;
                 web_manager.do_panoramica = true;

@@ -9,6 +9,7 @@ public class MoreAdvancedMouseIcon : MonoBehaviour
 {
     public Texture2D cursorTexture;
     public Texture2D cursorTextureClick;
+    public Texture2D cursorTextureHand;
     public Texture2D anim0;
     public Texture2D anim1;
     public Texture2D anim2;
@@ -59,7 +60,7 @@ public class MoreAdvancedMouseIcon : MonoBehaviour
             switch (State) 
             {
                 case "STARTING":
-                    spawning();
+                    spawning(anim0, anim1, anim2, anim3);
                     break;
                 case "LOADING":
                     Loading();
@@ -95,30 +96,33 @@ public class MoreAdvancedMouseIcon : MonoBehaviour
 
 
 
-   void spawning(){
+   /// <summary>
+   /// Shows frame0 at once, then frame1 to frame3 and cursorTexture one Asp step apart.
+   /// </summary>
+   void spawning(Texture2D frame0, Texture2D frame1, Texture2D frame2, Texture2D frame3){
          
           
             
             if (anistep == 0)
             {
-                Cursor.SetCursor(anim0, Vector2.zero, CursorMode.Auto);
+                Cursor.SetCursor(frame0, Vector2.zero, CursorMode.Auto);
                 anistep++;
             }
              if (anistep == 1 && IsAnimating == false)
             {
                 IsAnimating = true;
-                StartCoroutine(Asp(0.1f,anim1)) ;
+                StartCoroutine(Asp(0.1f,frame1)) ;
             }
 
             if (anistep == 2 && IsAnimating == false)
             {
                 IsAnimating = true;
-                StartCoroutine(Asp(0.1f,anim2)) ;
+                StartCoroutine(Asp(0.1f,frame2)) ;
             }
             if (anistep == 3 && IsAnimating == false)
             {
                 IsAnimating = true;
-                StartCoroutine(Asp(0.1f,anim3)) ;
+                StartCoroutine(Asp(0.1f,frame3)) ;
                 
             }
             if (anistep == 4 && IsAnimating == false)
@@ -142,5 +146,16 @@ public class MoreAdvancedMouseIcon : MonoBehaviour
 
    }
    public void Loading(){
+        spawning(Loadinganim0, Loadinganim1, Loadinganim2, Loadinganim3);
+   }
+
+   /// <summary>
+   /// Shows the hand while the pointer is over something clickable; handExit puts the normal cursor back.
+   /// </summary>
+   public void handEnter(){
+        Cursor.SetCursor(cursorTextureHand, Vector2.zero, CursorMode.Auto);
+   }
+   public void handExit(){
+        Cursor.SetCursor(cursorTexture, Vector2.zero, CursorMode.Auto);
    }
 }

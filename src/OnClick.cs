@@ -33,15 +33,15 @@ public class OnClick : MonoBehaviour
 
     void OnMouseEnter()
     {
-        // Needs an object named MouseIconController carrying AdvancedMouseIcon; GameObject.Find
+        // Needs an object named MouseIconController carrying MoreAdvancedMouseIcon; GameObject.Find
         // returns null otherwise.
         GameObject MIC = GameObject.Find("MouseIconController");
-        MIC.GetComponent<AdvancedMouseIcon>().handEnter();
+        MIC.GetComponent<MoreAdvancedMouseIcon>().handEnter();
     }
 
     void OnMouseExit()
     {
         GameObject MIC = GameObject.Find("MouseIconController");
-        MIC.GetComponent<AdvancedMouseIcon>().handExit();
+        MIC.GetComponent<MoreAdvancedMouseIcon>().handExit();
     }
 }

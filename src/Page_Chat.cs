@@ -56,8 +56,12 @@ public class Page_Chat : MonoBehaviour
         RetryButton.SetActive(true);
     }
 
+    /// <summary>
+    /// The guard opens the firewalls of the page this chat stands on, as the action key does.
+    /// </summary>
     void Win()
     {
+        GetComponentInParent<FireWall_door>().UnlockFirewalls();
     }
 
     public void RETRY()

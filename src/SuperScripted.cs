@@ -75,13 +75,13 @@ public class SuperScripted : MonoBehaviour
     void OnMouseEnter()
     {
         GameObject mouseicon = GameObject.Find("MouseIconController");
-        mouseicon.GetComponent<AdvancedMouseIcon>().handEnter();
+        mouseicon.GetComponent<MoreAdvancedMouseIcon>().handEnter();
     }
 
     void OnMouseExit()
     {
         GameObject mouseicon = GameObject.Find("MouseIconController");
-        mouseicon.GetComponent<AdvancedMouseIcon>().handExit();
+        mouseicon.GetComponent<MoreAdvancedMouseIcon>().handExit();
     }
 
 
