@@ -114,6 +114,7 @@ public class WebTests
         Assert.False(web.firewall.activeSelf);
         Assert.Same(web.file.transform, web.camera.transform.parent);
         Near(4, 0, web.camera.transform.position);
+        Assert.Equal(new[] { "Unlock" }, web.door.GetComponentInChildren<Animator>().triggers);
         web.Run("UpArrow");
         web.Run("wait 1");
         Assert.Equal("Node_Up", Node(web));

@@ -28,9 +28,9 @@ namespace UnityEngine
             o.destroyed = true;
         }
 
-        public static GameObject Instantiate(GameObject original) => Engine.Clone(original, null, original.transform.position, default);
+        public static GameObject Instantiate(GameObject original) => Engine.Clone(original, null, original.transform.position, original.transform.eulerAngles);
         public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation) => Engine.Clone(original, null, position, rotation.euler);
-        public static GameObject Instantiate(GameObject original, Transform parent) => Engine.Clone(original, parent, parent.position + original.transform.position, default);
+        public static GameObject Instantiate(GameObject original, Transform parent) => Engine.Clone(original, parent, parent.position + original.transform.position, original.transform.eulerAngles);
 
         internal Object Copy() => (Object)MemberwiseClone();
     }
