@@ -88,6 +88,7 @@ public class MoreAdvancedMouseIcon : MonoBehaviour
    /// Restarts the animation from the first texture.
    /// </summary>
    public void spawn(){
+        StopAllCoroutines();
         anistep = 0;
         IsAnimating = false;
         State = "STARTING";
@@ -140,6 +141,7 @@ public class MoreAdvancedMouseIcon : MonoBehaviour
     /// Resets the step counter and routes Update to Loading instead of spawning.
     /// </summary>
     public void Load_(){
+        StopAllCoroutines();
         anistep = 0;
         IsAnimating = false;
         State = "LOADING";

@@ -132,6 +132,8 @@ namespace UnityEngine
             return c;
         }
 
+        internal static void StopAllCoroutines(MonoBehaviour owner) => coroutines.RemoveAll(c => c.owner == owner);
+
         static void Step(Coroutine c)
         {
             if (c.routine.MoveNext())
