@@ -12,7 +12,7 @@ public class LineCreator : MonoBehaviour
         {
             // Stored as Vector2, so the world point's z is dropped and lines spawn at z 0.
             mousePosition = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-            Instantiate(line, mousePosition, Quaternion.Euler(0f, 0f, 0f));
+            Instantiate(line, mousePosition, Quaternion.identity);
         }
     }
 }
