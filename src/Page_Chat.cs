@@ -96,7 +96,7 @@ public class Page_Chat : MonoBehaviour
         }
         else if (step == 2)
         {
-            // Step 2 is reached by NO at step 0, by DUNNO at step 1 or by the insult at step 2.
+            // Step 2 is reached by NO at step 0 or by DUNNO at step 1.
             message = "G- Yeah, like I thought \n     your are a NOOOB! and I\n     don't talk with NOOOBS!";
             Failed();
         }
